@@ -15,6 +15,7 @@ public class ArcadeEndingController : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
+		Invoke("SceneStep", nextTime);
 	}
 	
 	// Update is called once per frame

@@ -339,7 +339,13 @@ public class mechController : MonoBehaviour
 	//언락 호출
 	void ShowUnlockWin(bool bShow, int money=0, string sPerson = "")
 	{
-		
+		if(bShow)
+		{
+			tk2dSprite spr = lock_char.GetComponent<tk2dSprite>();
+			spr.SetSprite("mecha_ui_" + sPerson.Substring(7));
+			DispMoney(money);
+		}
+		UnLockWin.SetActive(bShow);
 	}
 
 	GameObject GetObjectChar(bool IsLeft, int n)
