@@ -202,7 +202,7 @@ namespace Example
 			gc.mlimitRight = 3000f;
 			string[][] grunts = {
 				new[] { "japzol", "knife", "bow" }, new[] { "boo", "catchman", "japzol" },
-				new[] { "horse", "knife", "bow" }, new[] { "japzol", "boo", "catchman" } };
+				new[] { "catchman", "knife", "bow" }, new[] { "japzol", "boo", "catchman" } };
 			gc.mStageMops = new Stage1MopController[4];
 			for (int s = 0; s < 4; s++)
 			{
