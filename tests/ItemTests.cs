@@ -1,0 +1,50 @@
+using UnityEngine;
+using Xunit;
+
+public class ItemTests : GameTest
+{
+	// The low-high command: down, up, then attack within half a second.
+	static void LowHighCommand()
+	{
+		Hold(KeyCode.DownArrow, 0.02f);
+		Hold(KeyCode.UpArrow, 0.02f);
+		Press(KeyCode.Z);
+	}
+
+	static void MoveSecondPlayer(float axis, float seconds)
+	{
+		Input.SetAxis("Horizontal", axis);
+		Wait(seconds);
+		Input.SetAxis("Horizontal", 0f);
+	}
+
+	[Fact]
+	public void EachThrownItemHitsWithItsDamage_AndNotItsThrower()
+	{
+		Fight(4, "person_bow", "person_kanu");
+		Input.SetKey(KeyCode.DownArrow, true);
+		Press(KeyCode.X);
+		Input.SetKey(KeyCode.DownArrow, false);
+		Wait(1f);
+		Assert.Equal(90, Fighter("person_kanu").mNowHP);
+		Assert.Equal(100, Fighter("person_bow").mNowHP);
+
+		Fight(4, "person_boo", "person_kanu");
+		MoveSecondPlayer(-1f, 0.4f);
+		LowHighCommand();
+		Wait(5.5f);
+		Assert.Equal(50, Fighter("person_kanu").mNowHP);
+
+		Fight(4, "person_seohwang", "person_kanu");
+		LowHighCommand();
+		Wait(2f);
+		Assert.Equal(75, Fighter("person_kanu").mNowHP);
+		Assert.Equal(100, Fighter("person_seohwang").mNowHP);
+
+		Fight(4, "person_hahudon", "person_kanu");
+		MoveSecondPlayer(-1f, 0.2f);
+		Press(KeyCode.Z);
+		Wait(0.5f);
+		Assert.Equal(75, Fighter("person_kanu").mNowHP);
+	}
+}
