@@ -32,11 +32,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return id; }
 		public override string ToString() { return name; }
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return Instantiate(original, Vector3.zero, Quaternion.identity);
-		}
-
 		// Copies the whole tree; references that point inside the original point inside the copy.
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
@@ -182,7 +177,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}

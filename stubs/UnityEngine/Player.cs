@@ -25,7 +25,6 @@ namespace UnityEngine
 		internal static int pendingScene = -1;
 
 		public static int SceneIndex { get; private set; }
-		public static float RealTime { get; private set; }
 
 		public static void RegisterScene(int buildIndex, Action build) { scenes[buildIndex] = build; }
 
@@ -35,7 +34,6 @@ namespace UnityEngine
 			Input.Reset();
 			Time.timeScale = 1f;
 			gameTime = fixedTime = 0;
-			RealTime = 0f;
 			pendingScene = buildIndex;
 			SwapScene();
 		}
@@ -61,7 +59,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Input.BeginFrame();
-			RealTime += FrameStep;
 			RunStarts();
 			gameTime += FrameStep * Time.timeScale;
 			while (fixedTime + FixedStep <= gameTime + 1e-6)
