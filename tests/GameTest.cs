@@ -71,6 +71,14 @@ public abstract class GameTest : IDisposable
 		Input.SetKey(key, false);
 	}
 
+	// The low-high command: down, up, then attack within half a second.
+	protected static void LowHighCommand()
+	{
+		Hold(KeyCode.DownArrow, 0.02f);
+		Hold(KeyCode.UpArrow, 0.02f);
+		Press(KeyCode.Z);
+	}
+
 	protected static void Click(string button) { Assert.True(Host.Click(button), "no active button " + button); }
 
 	protected static GameObject Obj(string name) { return GameObject.Find(name); }

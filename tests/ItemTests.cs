@@ -3,14 +3,6 @@ using Xunit;
 
 public class ItemTests : GameTest
 {
-	// The low-high command: down, up, then attack within half a second.
-	static void LowHighCommand()
-	{
-		Hold(KeyCode.DownArrow, 0.02f);
-		Hold(KeyCode.UpArrow, 0.02f);
-		Press(KeyCode.Z);
-	}
-
 	static void MoveSecondPlayer(float axis, float seconds)
 	{
 		Input.SetAxis("Horizontal", axis);

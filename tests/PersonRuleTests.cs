@@ -35,9 +35,7 @@ public class PersonRuleTests : GameTest
 	{
 		Fight(4, "person_kanu", "person_zangbi");
 		Person kanu = Fighter("person_kanu");
-		Hold(KeyCode.DownArrow, 0.02f);
-		Hold(KeyCode.UpArrow, 0.02f);
-		Press(KeyCode.Z);
+		LowHighCommand();
 		Wait(0.1f);
 		Assert.Equal(S.PERSON_STATUS_ATTACK_LOWHIGH, kanu.mPersonStatus);
 		Wait(1f);
