@@ -3734,10 +3734,11 @@ public class Person : MonoBehaviour
         }
         #endregion
 
-        // Only these four characters go any further with Pum. Everyone else has already recorded
-        // the keys and just returns.
+        // Only these five characters go any further with Pum: person_huger throws its chain.
+        // Everyone else has already recorded the keys and just returns.
         if (mObjectName != "person_yupo" && mObjectName != "person_kanu"
-            && mObjectName != "person_joun" && mObjectName != "person_zangbi")
+            && mObjectName != "person_joun" && mObjectName != "person_zangbi"
+            && mObjectName != "person_huger")
         {
             return;
         }

@@ -39,4 +39,17 @@ public class ItemTests : GameTest
 		Wait(0.5f);
 		Assert.Equal(75, Fighter("person_kanu").mNowHP);
 	}
+
+	[Fact]
+	public void HugersPumThrowsItsChain_GoneAfterItsLifetime()
+	{
+		Fight(4, "person_huger", "person_kanu");
+		Press(KeyCode.C);
+		Assert.Equal(90, Fighter("person_huger").mNowMP);
+		Assert.False(Active("HugerChain(Clone)"));
+		Wait(0.45f);
+		Assert.True(Active("HugerChain(Clone)"));
+		Wait(0.7f);
+		Assert.False(Active("HugerChain(Clone)"));
+	}
 }
