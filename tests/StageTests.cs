@@ -15,6 +15,12 @@ public class StageTests : GameTest
 		Wait(3f);
 	}
 
+	static void AssertVictoryPose(Person winner)
+	{
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_VICTORY, winner.mPersonStatus);
+		Assert.Equal("Victory", winner.transform.FindChild("person").GetComponent<tk2dSpriteAnimator>().CurrentClip.name);
+	}
+
 	[Fact]
 	public void ArcadeStageClearLoadsTheNextStage_StageFourClearOpensTheEnding()
 	{
@@ -22,6 +28,7 @@ public class StageTests : GameTest
 		DefeatEnemies();
 		Assert.Empty(Enemies());
 		Assert.True(Active("StageClear"));
+		AssertVictoryPose(Fighter("person_kanu"));
 		Wait(4f);
 		Assert.Equal(5, Player.SceneIndex);
 		Assert.Equal(2, Saved().StageNum);
@@ -64,6 +71,8 @@ public class StageTests : GameTest
 		Wait(5.1f);
 		Assert.True(Active("win2p"));
 		Assert.False(Active("win1p"));
+		AssertVictoryPose(Fighter("person_zangbi"));
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_DEATH, kanu.mPersonStatus);
 		Wait(4f);
 		Assert.Equal(4, Player.SceneIndex);
 	}
