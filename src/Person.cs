@@ -1887,6 +1887,7 @@ public class Person : MonoBehaviour
             OnEndCatch();
         }
         mAttackState = false;
+        mAttackedState = false;
         jumpHeightNow = 0f;
         mJumpState = 0;
         nDeath = 1;

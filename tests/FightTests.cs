@@ -131,10 +131,13 @@ public class FightTests : GameTest
 	{
 		Fight(4, "person_kanu", "person_zangbi");
 		Person kanu = Fighter("person_kanu");
-		kanu.mNowHP = 10;
+		// Two hits: the second falls while the first still holds kanu back.
+		kanu.mNowHP = 20;
 		Input.SetAxis("Horizontal", -1f);
 		Wait(1f);
 		Input.SetAxis("Horizontal", 0f);
+		Press(KeyCode.Joystick1Button2);
+		Wait(0.25f);
 		Press(KeyCode.Joystick1Button2);
 		Wait(0.2f);
 		Assert.Equal(0, kanu.mNowHP);
