@@ -1268,6 +1268,7 @@ public class Person : MonoBehaviour
                 }
                 else
                 {
+                    bIsSOS = false;
                     SOS_PROC_1();
                 }
                 return true;
@@ -1632,7 +1633,7 @@ public class Person : MonoBehaviour
 
                 mIsCatchEnemy = false;
                 mAttackState = false;
-                if (SetPersonStatus(PERSON_STATUS.PERSON_STATUS_STAND))
+                if (SetPersonStatus(PERSON_STATUS.PERSON_STATUS_STAND, true))
                 {
                     mEnemyObject.vInitPos = new Vector3(vInitPos.x, vInitPos.y, vInitPos.z);
                     mEnemyObject.OnSetCatched(PERSON_STATUS.PERSON_STATUS_STAND, this);
@@ -3149,17 +3150,17 @@ public class Person : MonoBehaviour
                 CancelInvoke("OnEndAttackBlock");
                 mPersonAni.Play("Attack3");
                 SetAttackBlock(BLOCK_Attack3, mIsRight, 0.5f);
-                if (mEnemyObject != null)
+                if (attackedObj != null)
                 {
-                    mEnemyObject.OnDirectAttacked(this, "CATCH_ATTACK", 10);
+                    attackedObj.OnDirectAttacked(this, "CATCH_ATTACK", 10);
                 }
             }
             else if (attackedObj != null)
             {
                 //캐릭 클릭업 다운 강제
-                if (mEnemyObject != null)
+                if (attackedObj != null)
                 {
-                    mEnemyObject.OnDirectAttacked(this, "CATCH_ATTACK", 15);
+                    attackedObj.OnDirectAttacked(this, "CATCH_ATTACK", 15);
                 }
                 if (moveVert > 0)
                 {

@@ -54,8 +54,33 @@ public class FightTests : GameTest
 		Wait(0.3f);
 		Press(KeyCode.Z);
 		Wait(0.3f);
-		Assert.Equal(65, zangbi.mNowHP);
+		// The third hit also does 10 to the fighter it lands on.
+		Assert.Equal(55, zangbi.mNowHP);
 		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_DIE1, zangbi.mPersonStatus);
+	}
+
+	[Fact]
+	public void AfterAGrab_AComboThrowHurtsOnlyTheFighterItThrows()
+	{
+		Fight(3, "person_kanu", "person_zangbi", "person_japzol");
+		Person kanu = Fighter("person_kanu"), zangbi = Fighter("person_zangbi"), japzol = Fighter("person_japzol");
+		japzol.IsAI = false;
+		Hold(KeyCode.DownArrow, 0.8f);
+		Hold(KeyCode.RightArrow, 1.2f);
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_CATCHED, japzol.mPersonStatus);
+		Wait(1.5f);
+		for (int i = 0; i < 40 && X(kanu) > X(zangbi) + 90f; i++) Hold(KeyCode.LeftArrow, 0.05f);
+		Press(KeyCode.Z);
+		Wait(0.3f);
+		Press(KeyCode.Z);
+		Wait(0.3f);
+		Input.SetKey(KeyCode.UpArrow, true);
+		Press(KeyCode.Z);
+		Wait(0.1f);
+		Input.SetKey(KeyCode.UpArrow, false);
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_CATCHED, zangbi.mPersonStatus);
+		Assert.Equal(65, zangbi.mNowHP);
+		Assert.Equal(100, japzol.mNowHP);
 	}
 
 	[Fact]
@@ -82,6 +107,41 @@ public class FightTests : GameTest
 		Input.SetKey(KeyCode.RightArrow, false);
 		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_DIE1, japzol.mPersonStatus);
 		Assert.True(X(japzol) > X(kanu) + 100f);
+	}
+
+	[Fact]
+	public void AGrabThatEndsOutOfTurn_StillSetsTheVictimFree()
+	{
+		// The holder dies during a grab attack.
+		Fight(4, "person_kanu", "person_japzol");
+		Person kanu = Fighter("person_kanu"), japzol = Fighter("person_japzol");
+		Hold(KeyCode.RightArrow, 1.2f);
+		Press(KeyCode.Z);
+		Wait(0.06f);
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_CATCH_ATTACK, kanu.mPersonStatus);
+		kanu.mNowHP = 0;
+		kanu.SetDeath();
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_STAND, japzol.mPersonStatus);
+		Assert.True(Obj("person_japzol(Clone)").transform.FindChild("person").GetComponent<MeshRenderer>().enabled);
+
+		// Japzol, still reeling from a combo, wins the grab roll (so with this seed) and grabs kanu;
+		// the recovery stands japzol up before the grab timer ends.
+		UnityEngine.Random.InitState(7);
+		Fight(4, "person_kanu", "person_japzol");
+		kanu = Fighter("person_kanu");
+		japzol = Fighter("person_japzol");
+		Input.SetAxis("Horizontal", -1f);
+		Wait(1f);
+		Input.SetAxis("Horizontal", 0f);
+		Press(KeyCode.Z);
+		Wait(0.25f);
+		Press(KeyCode.Z);
+		Wait(0.2f);
+		for (int i = 0; i < 10 && !japzol.IsCatchEnemy(); i++) Hold(KeyCode.RightArrow, 0.05f);
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_CATCHED, kanu.mPersonStatus);
+		Wait(1.5f);
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_STAND, kanu.mPersonStatus);
+		Assert.True(Obj("person_kanu(Clone)").transform.FindChild("person").GetComponent<MeshRenderer>().enabled);
 	}
 
 	[Fact]

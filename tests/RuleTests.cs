@@ -31,6 +31,30 @@ public class RuleTests : GameTest
 		Assert.Equal(0.5f, Obj("person_kanu(Clone)").transform.FindChild("person").GetComponent<tk2dSprite>().color.a);
 	}
 
+	[Fact]
+	public void AfterAnSos_YuposNextGrabIsANormalOne()
+	{
+		Fight(2, "person_yupo", "", "person_kanu", "person_zangbi");
+		Person yupo = Fighter("person_yupo"), zangbi = Fighter("person_zangbi");
+		Fighter("person_kanu").IsAI = false;
+		zangbi.IsAI = false;
+		Hold(KeyCode.DownArrow, 0.8f);
+		Press(KeyCode.Z);
+		Press(KeyCode.Z);
+		Hold(KeyCode.RightArrow, 0.05f);
+		Press(KeyCode.Z);
+		Press(KeyCode.C);
+		Wait(1f);
+		Assert.True(Active("SOS_ELEC"));
+		Wait(7f);
+		Hold(KeyCode.UpArrow, 0.5f);
+		for (int i = 0; i < 20 && !yupo.IsCatchEnemy(); i++) Hold(KeyCode.RightArrow, 0.05f);
+		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_CATCHED, zangbi.mPersonStatus);
+		Wait(3f);
+		Assert.False(Active("SOS_ELEC"));
+		Assert.Equal(100, zangbi.mNowHP);
+	}
+
 	[Theory]
 	[InlineData(1, 100)]
 	[InlineData(3, 90)]
