@@ -844,9 +844,7 @@ public class mechController : MonoBehaviour
 			}
 			else
 			{
-				// With neither fighter chosen in two-player mode this still counts as selected, so
-				// boss readiness and the start button depend only on the bosses.
-				b1PSelect = true;
+				MsgSelect1P.SetActive(true);
 			}
 		}
 		
@@ -911,24 +909,28 @@ public class mechController : MonoBehaviour
 			Debug.Log("보스마크 1");
 			MarkSelectBoss1.SetActive(true);
 			DiamondBoss1.SetActive(true);
+			VisibleMark("BOSS1", MarkSelectBoss1);
 		}
 		if(SaveLoad.game.Boss2Char != string.Empty)
 		{
 			Debug.Log("보스마크 2");
 			MarkSelectBoss2.SetActive(true);
 			DiamondBoss2.SetActive(true);
+			VisibleMark("BOSS2", MarkSelectBoss2);
 		}
 		if(SaveLoad.game.Boss3Char != string.Empty)
 		{
 			Debug.Log("보스마크 3");
 			MarkSelectBoss3.SetActive(true);
 			DiamondBoss3.SetActive(true);
+			VisibleMark("BOSS3", MarkSelectBoss3);
 		}
 		if(SaveLoad.game.Boss4Char != string.Empty)
 		{
 			Debug.Log("보스마크 4");
 			MarkSelectBoss4.SetActive(true);
 			DiamondBoss4.SetActive(true);
+			VisibleMark("BOSS4", MarkSelectBoss4);
 		}
 		
 		

@@ -647,7 +647,14 @@ public class survivorController : MonoBehaviour {
 				
 				if( DupCheck() == true)
 				{
-					SaveLoad.game.Player2Char = string.Empty;
+					if( SaveLoad.game.Player1Char == charName)
+					{
+						SaveLoad.game.Player1Char = string.Empty;
+					}
+					else
+					{
+						SaveLoad.game.Player2Char = string.Empty;
+					}
 				}
 			}
 			else
@@ -850,8 +857,8 @@ public class survivorController : MonoBehaviour {
 		}
 		else
 		{
-			// The start marker appears in every two-player state except "Player1 chosen, Player2
-			// empty", including when both slots are empty.
+			// The start marker appears only when both players are chosen; with Player1 empty the
+			// 1P prompt shows.
 			if( SaveLoad.game.Player1Char != string.Empty &&
 			    SaveLoad.game.Player2Char != string.Empty)
 			{
@@ -874,7 +881,7 @@ public class survivorController : MonoBehaviour {
 			}
 			else
 			{
-				CheckEnd = true;
+				MsgSelect1P.SetActive( true);
 			}
 		}
 		

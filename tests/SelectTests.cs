@@ -67,6 +67,7 @@ public class SelectTests : GameTest
 		Assert.Equal("", SaveLoad.game.Boss1Char);
 		Click("RIGHT_seohwang");
 		Assert.Equal("person_seohwang", SaveLoad.game.Boss1Char);
+		Assert.Equal(new Vector3(258f, 140f, 0f).ToString(), Obj("MarkSelectBoss1").transform.localPosition.ToString());
 		Assert.False(Active("MarkStartBtn"));
 		Click("RIGHT_kanu");
 		Assert.Equal("person_kanu", SaveLoad.game.Boss2Char);
@@ -75,6 +76,37 @@ public class SelectTests : GameTest
 		Wait(0.1f);
 		Assert.Equal(5, Player.SceneIndex);
 		Assert.Equal(2, Saved().GameMode);
+	}
+
+	[Theory]
+	[InlineData(2)]
+	[InlineData(3)]
+	public void MechAndSurvivorSelect_TwoPlayers_AskFor1PFirst_StartOnlyWithBoth(int scene)
+	{
+		Load(scene, g => g.PlayerSelectMode = 2);
+		Wait(0.1f);
+		Assert.True(Active("MsgSelect1P"));
+		Assert.False(Active("MarkStartBtn"));
+		Click("LEFT_kanu");
+		Assert.True(Active("MsgSelect2P"));
+		Click("LEFT_zangbi");
+		Assert.True(Active("MarkStartBtn"));
+	}
+
+	[Fact]
+	public void SurvivorSelect_TwoPlayers_ARefusedPickLeavesTheOtherPlayersPick()
+	{
+		Load(3, g => g.PlayerSelectMode = 2);
+		Wait(0.1f);
+		Click("LEFT_kanu");
+		Click("LEFT_zangbi");
+		Click("LEFT_kanu");
+		Click("RIGHT_joun");
+		Click("LEFT_joun");
+		Assert.Equal("", SaveLoad.game.Player1Char);
+		Assert.Equal("person_zangbi", SaveLoad.game.Player2Char);
+		Assert.True(Active("MsgSelect1P"));
+		Assert.False(Active("MarkStartBtn"));
 	}
 
 	[Fact]
