@@ -3064,7 +3064,7 @@ public class Person : MonoBehaviour
             else if (mObjectName == "person_kanu" || mObjectName == "person_zangbi" || mObjectName == "person_joun" ||
                      mObjectName == "person_catchman" || mObjectName == "person_s1catchman")
             {
-                if (mObjectName == "person_catchman")
+                if (mObjectName == "person_catchman" || mObjectName == "person_s1catchman")
                 {
                     moveHori = 0;
                 }
@@ -3877,7 +3877,7 @@ public class Person : MonoBehaviour
         mAttackState = false;
         bNowForce = false;
         bNowWorping = false;
-        if (mPersonAni.IsPlaying("SOS") || mPersonAni.IsPlaying("PUM"))
+        if (mPersonAni.IsPlaying("SOS") || mPersonAni.IsPlaying("Pum"))
         {
             if (moveHori != 0 || moveVert != 0)
             {
@@ -5110,6 +5110,7 @@ public class Person : MonoBehaviour
 		// A held enemy or a ridden horse is placed on the holder's position every step, so it
 		// travels with them while its own mesh is hidden.
 		if (mPersonStatus == PERSON_STATUS.PERSON_STATUS_CATCH ||
+		    mPersonStatus == PERSON_STATUS.PERSON_STATUS_CATCH_WALK ||
 		    mPersonStatus == PERSON_STATUS.PERSON_STATUS_WALK ||
             mPersonStatus == PERSON_STATUS.PERSON_STATUS_HORSE_WALK ||
             mPersonStatus == PERSON_STATUS.PERSON_STATUS_HORSE_STAND ||

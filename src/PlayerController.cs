@@ -75,6 +75,9 @@ public class PlayerController : MonoBehaviour
     }
     void OnClicFullScreenYes()
     {
+        mGameController.mGlobalPause = false;
+        roomvMenuObj.SetActive(false);
+
         Screen.fullScreen = true;
     }
     void OnClicFullScreenNo()

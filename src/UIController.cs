@@ -266,10 +266,12 @@ public class UIController : MonoBehaviour {
 		// second.
 		oldFingerSetTime = Time.time;
 		this.togFinger = true;
+		ArrowUI.GetComponent<MeshRenderer>().enabled = true;
 		// 指定の秒数後に、指を見えなくする
 		if( closeSec > 0f ) {
 			// Hides the pointer after closeSec seconds. Zero or less leaves it shown until
 			// SetDispFinger(false) is called.
+			this.CancelInvoke("OnCloseDispFinger");
 			this.Invoke("OnCloseDispFinger", closeSec );
 		}
 	}
@@ -558,6 +560,7 @@ public class UIController : MonoBehaviour {
 				// A timeout of zero or less keeps the field shown. Turning the field off never
 				// schedules anything.
 				if( timeout > 0f ) {
+					this.CancelInvoke("OnLeftTargetDispEnd");
 					this.Invoke("OnLeftTargetDispEnd", timeout );
 				}
 			}
