@@ -124,8 +124,8 @@ public class FightTests : GameTest
 		Assert.Equal(Person.PERSON_STATUS.PERSON_STATUS_STAND, japzol.mPersonStatus);
 		Assert.True(Obj("person_japzol(Clone)").transform.FindChild("person").GetComponent<MeshRenderer>().enabled);
 
-		// Japzol, still reeling from a combo, wins the grab roll (so with this seed) and grabs kanu;
-		// the recovery stands japzol up before the grab timer ends.
+		// Japzol, still reeling from a combo, grabs kanu (this seed gives japzol the grab roll); the
+		// recovery stands japzol up before the grab timer ends.
 		UnityEngine.Random.InitState(7);
 		Fight(4, "person_kanu", "person_japzol");
 		kanu = Fighter("person_kanu");
