@@ -130,9 +130,7 @@ public class FightTests : GameTest
 		Fight(4, "person_kanu", "person_japzol");
 		kanu = Fighter("person_kanu");
 		japzol = Fighter("person_japzol");
-		Input.SetAxis("Horizontal", -1f);
-		Wait(1f);
-		Input.SetAxis("Horizontal", 0f);
+		MoveSecondPlayer(-1f, 1f);
 		Press(KeyCode.Z);
 		Wait(0.25f);
 		Press(KeyCode.Z);
@@ -193,9 +191,7 @@ public class FightTests : GameTest
 		Person kanu = Fighter("person_kanu");
 		// Two hits: the second falls while the first still holds kanu back.
 		kanu.mNowHP = 20;
-		Input.SetAxis("Horizontal", -1f);
-		Wait(1f);
-		Input.SetAxis("Horizontal", 0f);
+		MoveSecondPlayer(-1f, 1f);
 		Press(KeyCode.Joystick1Button2);
 		Wait(0.25f);
 		Press(KeyCode.Joystick1Button2);

@@ -71,6 +71,14 @@ public abstract class GameTest : IDisposable
 		Input.SetKey(key, false);
 	}
 
+	// In vs the Horizontal axis walks the second player.
+	protected static void MoveSecondPlayer(float axis, float seconds)
+	{
+		Input.SetAxis("Horizontal", axis);
+		Wait(seconds);
+		Input.SetAxis("Horizontal", 0f);
+	}
+
 	// The low-high command: down, up, then attack within half a second.
 	protected static void LowHighCommand()
 	{

@@ -3,13 +3,6 @@ using Xunit;
 
 public class ItemTests : GameTest
 {
-	static void MoveSecondPlayer(float axis, float seconds)
-	{
-		Input.SetAxis("Horizontal", axis);
-		Wait(seconds);
-		Input.SetAxis("Horizontal", 0f);
-	}
-
 	[Fact]
 	public void EachThrownItemHitsWithItsDamage_AndNotItsThrower()
 	{
