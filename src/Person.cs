@@ -17,7 +17,7 @@ public class Person : MonoBehaviour
 
     private AudioSource audioKnife;
     private bool bIsSOS;
-    [HideInInspector] public bool bNowWorping;
+    [HideInInspector] public bool bNowWarping;
     public GameObject SOS_OBJ2;
     public GameObject SOS_OBJ3;
 
@@ -160,7 +160,7 @@ public class Person : MonoBehaviour
     private GameObject BLOCK_HorseRunSwing;
     private GameObject BLOCK_Throw;
     private int mOldStage = -1;
-    private PERSON_STATUS mOldersonStatus;
+    private PERSON_STATUS mOldPersonStatus;
     private bool enableCmdLowAttack = true;
     private int mLRClickCount = 0;
 
@@ -221,7 +221,7 @@ public class Person : MonoBehaviour
     /// </summary>
     void Start()
     {
-        bNowWorping = false;
+        bNowWarping = false;
         mObjectName = gameObject.name;
         moveValLR = 140f * xMulti;
         moveValHL = 140f;
@@ -540,7 +540,7 @@ public class Person : MonoBehaviour
     /// <summary>
     /// Central transition table. A change applies only when the current status lists the requested
     /// one. bIsForce skips the table, and is the only way out of CATCHED and VICTORY, whose cases
-    /// accept nothing. On success the previous status goes into mOldersonStatus, which OnButton_Pum
+    /// accept nothing. On success the previous status goes into mOldPersonStatus, which OnButton_Pum
     /// uses to roll back.
     /// </summary>
     private bool SetPersonStatus(PERSON_STATUS personStatus, bool bIsForce = false)
@@ -916,9 +916,9 @@ public class Person : MonoBehaviour
 
         if (bFlag)
         {
-            // mOldersonStatus is written only on an accepted change, so a rejected request leaves
+            // mOldPersonStatus is written only on an accepted change, so a rejected request leaves
             // the last real predecessor in place.
-            mOldersonStatus = mPersonStatus;
+            mOldPersonStatus = mPersonStatus;
             mPersonStatus = personStatus;
         }
 
@@ -975,7 +975,7 @@ public class Person : MonoBehaviour
         if (mNowHP == 0)
             return;
 
-        if (bNowWorping)
+        if (bNowWarping)
             return;
 
         moveHori = hori_vert[0];
@@ -1227,9 +1227,9 @@ public class Person : MonoBehaviour
 
                 bNowForce = false;
 
-                bNowWorping = false;
-                CancelInvoke("InvokeWorp");
-                CancelInvoke("InvokeWorpWait");
+                bNowWarping = false;
+                CancelInvoke("InvokeWarp");
+                CancelInvoke("InvokeWarpWait");
 
                 if (mLastBlock != null)
                 {
@@ -1256,9 +1256,7 @@ public class Person : MonoBehaviour
                 mCatchAttackCnt = 0;
                 // Range(0,100) % 2 + 1 always gives 1 or 2, so the first hack variant is picked at
                 // random.
-                int IRandomNumber = Random.Range(0, 100);
-                IRandomNumber = (IRandomNumber%2) + 1;
-                HackNum = IRandomNumber;
+                HackNum = (Random.Range(0, 100)%2) + 1;
                 mEnemyObject.OnSetCatched(PERSON_STATUS.PERSON_STATUS_CATCHED, this);
                 // A normal grab lets go by itself after 1 s unless it is renewed. The SOS grab
                 // runs its own timed chain instead.
@@ -1383,45 +1381,45 @@ public class Person : MonoBehaviour
         Invoke("SOS_PROC_4", 0.5f);
     }
 
-    private void SOS_BKACK7()
+    private void SOS_BLACK7()
     {
         mGameController.mSOS_BLACK.SetActive(false);
     }
 
-    private void SOS_BKACK6()
+    private void SOS_BLACK6()
     {
         mGameController.mSOS_BLACK.SetActive(true);
-        Invoke("SOS_BKACK7", 0.8f);
+        Invoke("SOS_BLACK7", 0.8f);
     }
 
-    private void SOS_BKACK5()
+    private void SOS_BLACK5()
     {
         mGameController.mSOS_BLACK.SetActive(false);
-        Invoke("SOS_BKACK6", 0.1f);
+        Invoke("SOS_BLACK6", 0.1f);
     }
 
-    private void SOS_BKACK4()
+    private void SOS_BLACK4()
     {
         mGameController.mSOS_BLACK.SetActive(true);
-        Invoke("SOS_BKACK5", 0.3f);
+        Invoke("SOS_BLACK5", 0.3f);
     }
 
-    private void SOS_BKACK3()
+    private void SOS_BLACK3()
     {
         mGameController.mSOS_BLACK.SetActive(false);
-        Invoke("SOS_BKACK4", 0.1f);
+        Invoke("SOS_BLACK4", 0.1f);
     }
 
-    private void SOS_BKACK2()
+    private void SOS_BLACK2()
     {
         mGameController.mSOS_BLACK.SetActive(true);
-        Invoke("SOS_BKACK3", 0.2f);
+        Invoke("SOS_BLACK3", 0.2f);
     }
 
-    private void SOS_BKACK1()
+    private void SOS_BLACK1()
     {
         mGameController.mSOS_BLACK.SetActive(false);
-        Invoke("SOS_BKACK2", 0.1f);
+        Invoke("SOS_BLACK2", 0.1f);
     }
 
     private void SOS_PROC_2()
@@ -1442,13 +1440,13 @@ public class Person : MonoBehaviour
         Invoke("SOS_PROC_3", 0.7f);
 
         mGameController.mSOS_BLACK.SetActive(true);
-        Invoke("SOS_BKACK1", 0.3f);
+        Invoke("SOS_BLACK1", 0.3f);
     }
 
     /// <summary>
     /// Timed SOS chain: effect, then the etc, Nc1 and Nc2 clips, then release after 0.3, 0.7, 0.5
     /// and 0.6 s. The victim is dropped dead and removed, and the holder stands 3 s later. The
-    /// SOS_BKACK steps flash the black overlay at the same time.
+    /// SOS_BLACK steps flash the black overlay at the same time.
     /// </summary>
     private void SOS_PROC_1()
     {
@@ -1601,8 +1599,8 @@ public class Person : MonoBehaviour
                 mesh2.enabled = true;
                 if (mObjectName == "person_hahudon" && swordObject != null)
                 {
-                    MeshRenderer mesh221 = swordObject.GetComponent<MeshRenderer>();
-                    mesh221.enabled = transform != null ? true : false;
+                    MeshRenderer meshSword = swordObject.GetComponent<MeshRenderer>();
+                    meshSword.enabled = true;
                 }
                 HackHeight = 0;
                 if (nxb != null)
@@ -2186,8 +2184,8 @@ public class Person : MonoBehaviour
             mesh2.enabled = true;
             if (mObjectName == "person_hahudon" && swordObject != null)
             {
-                MeshRenderer mesh221 = swordObject.GetComponent<MeshRenderer>();
-                mesh221.enabled = transform != null ? true : false;
+                MeshRenderer meshSword = swordObject.GetComponent<MeshRenderer>();
+                meshSword.enabled = true;
             }
 
             HackHeight = 0;
@@ -2604,7 +2602,7 @@ public class Person : MonoBehaviour
     {
         sDebugFunc = "OnEndAttackBlock";
 
-        if (bNowWorping)
+        if (bNowWarping)
         {
             return;
         }
@@ -3759,17 +3757,17 @@ public class Person : MonoBehaviour
         if (bIsSOScmd)
         {
             //성옥
-            Debug.Log("bNowForce:" + bNowForce + "   bNowWorping:" + bNowWorping + "   mAttackState:" + mAttackState);
+            Debug.Log("bNowForce:" + bNowForce + "   bNowWarping:" + bNowWarping + "   mAttackState:" + mAttackState);
 
-            if (!bNowWorping)
+            if (!bNowWarping)
             {
                 mPersonAni.Play("Stand");
                 mPersonAni.Play("SOS");
-                CancelInvoke("InvokeWorp");
-                CancelInvoke("InvokeWorpWait");
+                CancelInvoke("InvokeWarp");
+                CancelInvoke("InvokeWarpWait");
                 bNowForce = false;
 
-                Invoke("InvokeWorpWait", 0.5f);
+                Invoke("InvokeWarpWait", 0.5f);
 
                 CancelInvoke("OnEndAttackBlock");
                 if (mLastBlock != null)
@@ -3777,7 +3775,7 @@ public class Person : MonoBehaviour
                     mLastBlock.SetActive(false);
                     mLastBlock = null;
                 }
-                bNowWorping = true;
+                bNowWarping = true;
                 mAttackState = true;
             }
             else
@@ -3790,15 +3788,15 @@ public class Person : MonoBehaviour
             if (SetPersonStatus(PERSON_STATUS.PERSON_STATUS_ATTACK_DASH))
             {
                 //순간이동
-                if (!bNowWorping)
+                if (!bNowWarping)
                 {
                     Debug.Log("순간이동");
                     mPersonAni.Play("Stand");
                     mPersonAni.Play("Pum");
-                    CancelInvoke("InvokeWorp");
-                    CancelInvoke("InvokeWorpWait");
+                    CancelInvoke("InvokeWarp");
+                    CancelInvoke("InvokeWarpWait");
                     bNowForce = false;
-                    Invoke("InvokeWorp", 1.5f);
+                    Invoke("InvokeWarp", 1.5f);
                     AddForce(new float[] {mIsRight ? 1 : -1, 20f, 16f});
 
                     CancelInvoke("OnEndAttackBlock");
@@ -3807,7 +3805,7 @@ public class Person : MonoBehaviour
                         mLastBlock.SetActive(false);
                         mLastBlock = null;
                     }
-                    bNowWorping = true;
+                    bNowWarping = true;
                     mAttackState = true;
                 }
                 else
@@ -3825,7 +3823,7 @@ public class Person : MonoBehaviour
                 // MP left the move is still allowed.
                 if (mNowMP < 10)
                 {
-                    mPersonStatus = mOldersonStatus;
+                    mPersonStatus = mOldPersonStatus;
                     return;
                 }
                 mNowMP -= 10;
@@ -3860,10 +3858,10 @@ public class Person : MonoBehaviour
     /// The SOS dash starts 0.5 s after the command so the SOS clip plays first. The warp then ends
     /// 1.5 s after the dash.
     /// </summary>
-    private void InvokeWorpWait()
+    private void InvokeWarpWait()
     {
         AddForce(new float[] {mIsRight ? 1 : -1, 20f, 16f});
-        Invoke("InvokeWorp", 1.5f);
+        Invoke("InvokeWarp", 1.5f);
         Debug.Log("now PUM 출발");
     }
 
@@ -3871,12 +3869,12 @@ public class Person : MonoBehaviour
     /// Ends a Pum or SOS warp. The character walks on if input is held and stands otherwise.
     /// Status, force and warp flags are cleared first, so later input is accepted.
     /// </summary>
-    private void InvokeWorp()
+    private void InvokeWarp()
     {
         SetPersonStatus(PERSON_STATUS.PERSON_STATUS_STAND, false);
         mAttackState = false;
         bNowForce = false;
-        bNowWorping = false;
+        bNowWarping = false;
         if (mPersonAni.IsPlaying("SOS") || mPersonAni.IsPlaying("Pum"))
         {
             if (moveHori != 0 || moveVert != 0)
@@ -4487,7 +4485,7 @@ public class Person : MonoBehaviour
     /// Moves one step towards the nearest target on each axis that is beyond the dead zone. Returns
     /// true only when both axes needed moving.
     /// </summary>
-    private bool AI_MOVE_NEAR_TARGET(int xDist = 50, int yDIst = 50)
+    private bool AI_MOVE_NEAR_TARGET(int xDist = 50, int yDist = 50)
     {
         Person tarObj = AI_searchNear(IsMainPlayer);
         if (tarObj != null)
@@ -4496,7 +4494,7 @@ public class Person : MonoBehaviour
 
             int x = 0;
             int y = 0;
-            if (Mathf.Abs(vInitPos.y - target.y) < yDIst)
+            if (Mathf.Abs(vInitPos.y - target.y) < yDist)
             {
                 y = 0;
             }

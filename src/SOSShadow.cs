@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Trailing shadow that follows the fighter along x at flowerSpeed units per second and is visible
-/// only while bNowWorping.
+/// only while bNowWarping.
 /// </summary>
 public class SOSShadow : MonoBehaviour {
 	 GameObject mPersonGameObject;
@@ -37,7 +37,7 @@ public class SOSShadow : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        if (personObject.bNowWorping)
+        if (personObject.bNowWarping)
         {
             MeshRenderer msh = GetComponent<MeshRenderer>();
             msh.enabled = true;
