@@ -89,8 +89,8 @@ public class BooBombController : MonoBehaviour
 
 	void Start () 
     {
-        mySprite = gameObject.GetComponent<tk2dSprite>() as tk2dSprite;
-        myAni = gameObject.GetComponent<tk2dSpriteAnimator>() as tk2dSpriteAnimator;
+        mySprite = gameObject.GetComponent<tk2dSprite>();
+        myAni = gameObject.GetComponent<tk2dSpriteAnimator>();
         myAni.AnimationCompleted = Animation_CompleteDelegate;
 
         attackCubeObj = transform.FindChild("BombAttackCube").gameObject;
@@ -108,7 +108,7 @@ public class BooBombController : MonoBehaviour
 
         mParentObj.transform.position = vParentPos;
 
-        airtweenCurr = (float)70;
+        airtweenCurr = 70;
         airtweenInc = airtweenMax;
         tweenStatus = 0;
         vLocalPos.y = Mathf.RoundToInt(airtweenCurr);
@@ -120,7 +120,7 @@ public class BooBombController : MonoBehaviour
         // Flight starts after 0.5 s; the explosion is fixed at 5 s from spawn whatever the arc is
         // doing.
         Invoke("InvokeWaitFalse",0.5f);
-        Invoke("InvokeDestory", 5.0f);
+        Invoke("InvokeDestroy", 5.0f);
     }
 
     void InvokeWaitFalse()
@@ -151,7 +151,7 @@ public class BooBombController : MonoBehaviour
         MeshRenderer mr = mySprite.gameObject.GetComponent<MeshRenderer>();
         mr.enabled = bMeshOn;
     }
-    void InvokeDestory()
+    void InvokeDestroy()
     {
         // Stop blinking and force the mesh visible so the explosion is always drawn.
         CancelInvoke("MeshToggle");

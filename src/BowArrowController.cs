@@ -87,13 +87,13 @@ public class BowArrowController : MonoBehaviour {
     /// </summary>
     void OnAttackSuccess()
     {
-        Invoke("InvokeDestory", 0.02f);
+        Invoke("InvokeDestroy", 0.02f);
         attackCubeObj.SetActive(false);
     }
 
 	void Start () 
     {
-        mySprite = gameObject.GetComponent<tk2dSprite>() as tk2dSprite;
+        mySprite = gameObject.GetComponent<tk2dSprite>();
 
         attackCubeObj = transform.FindChild("BowAttackCube").gameObject;
         AttackCube attackCube = attackCubeObj.GetComponent<AttackCube>();
@@ -124,10 +124,10 @@ public class BowArrowController : MonoBehaviour {
         // the int range is excluded.
         int range = UnityEngine.Random.Range(-800, 800);
 
-        airtweenCurr = (float)58;
+        airtweenCurr = 58;
         airtweenInc = airtweenMax;
         tweenStatus = 0;
-        nThrowSpeed += (float)range;
+        nThrowSpeed += range;
         mySprite = gameObject.GetComponent<tk2dSprite>();
         
 
@@ -135,10 +135,10 @@ public class BowArrowController : MonoBehaviour {
         gameObject.transform.localPosition = vLocalPos;
         transform.rotation = Quaternion.Euler(0.0f, 0.0f, 10.0f);
 
-        Invoke("InvokeDestory", 1.0f);
+        Invoke("InvokeDestroy", 1.0f);
     }
 
-    void InvokeDestory()
+    void InvokeDestroy()
     {
 
         Destroy(mParentObj);

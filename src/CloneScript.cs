@@ -26,7 +26,7 @@ public class CloneScript : MonoBehaviour {
 		// Without a parent there is no person to copy, and FixedUpdate stays idle.
 		if( transform.parent == null) return;
 		
-		mPersonGameObject = transform.parent.gameObject.transform.FindChild("person").gameObject as GameObject;
+		mPersonGameObject = transform.parent.gameObject.transform.FindChild("person").gameObject;
 		
 		if(mPersonGameObject == null) return;
 		

@@ -37,13 +37,13 @@ public class HahuThrowSword : MonoBehaviour {
 		nThrowSpeed = 2000;
 
 		if (mType == 1) {
-			Invoke( "InvokeDestory" , 1.2f);
+			Invoke( "InvokeDestroy" , 1.2f);
 		} else {
-			Invoke( "InvokeDestory" , 0.2f);
+			Invoke( "InvokeDestroy" , 0.2f);
 		}
 	}
 
-	void InvokeDestory()
+	void InvokeDestroy()
 	{
 		Destroy( mParentObj );
 	}

@@ -98,10 +98,10 @@ public class SeohwangSword : MonoBehaviour {
 		mySprite.SetSprite ("seohwang_axe_1");
 
 
-		Invoke( "InvokeDestory" , 1.5f);
+		Invoke( "InvokeDestroy" , 1.5f);
 	}
 
-	void InvokeDestory()
+	void InvokeDestroy()
 	{
 		Destroy( gameObject );
 	}
