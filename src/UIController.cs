@@ -211,8 +211,8 @@ public class UIController : MonoBehaviour {
 				// renderer is switched, so the pointer object stays active.
 				oldFingerSetTime = Time.time;
 				togFinger = !togFinger;
-				MeshRenderer old = ArrowUI.GetComponent<MeshRenderer>();
-				old.enabled = togFinger;
+				MeshRenderer arrowMesh = ArrowUI.GetComponent<MeshRenderer>();
+				arrowMesh.enabled = togFinger;
 			}
 		}
 		if( stageAlertObject != null ) {
@@ -368,9 +368,9 @@ public class UIController : MonoBehaviour {
 	}
 
 	// 勝ち表示を表示する
-	public void ShowWinAlert(bool bIp) {
+	public void ShowWinAlert(bool bIs1P) {
 		// True shows the 1P banner and false shows the 2P one, so only one of them is active.
-		if( bIp ) {
+		if( bIs1P ) {
 			win1p.SetActive(true);
 			win2p.SetActive(false);
 		} else {
@@ -456,7 +456,6 @@ public class UIController : MonoBehaviour {
 		// An empty character name hides that player's whole side.
 		if( SaveLoad.game.Player1Char != string.Empty ) {
 			// get thumb
-			tk2dSprite spriteBase = LeftUI_MyIcon.GetComponent<tk2dSprite>();
 			// The name must contain at least one '_', and only the second part is used, so "a_b_c"
 			// gives "b". Without an underscore the index throws.
 			string[] subStrs1 = SaveLoad.game.Player1Char.Split('_');
@@ -488,7 +487,6 @@ public class UIController : MonoBehaviour {
 		}
 		if( SaveLoad.game.Player2Char != string.Empty ) {
 			// get thumb
-			tk2dSprite spriteBase = RightUI_MyIcon.GetComponent<tk2dSprite>();
 			string[] subStrs2 = SaveLoad.game.Player2Char.Split('_');
 			string tmpName2 = subStrs2[1];
 			SetDispThumb(DISP_THUMB_SEL.DISP_THUMB_SEL_RIGHT_MY, tmpName2);
@@ -580,7 +578,7 @@ public class UIController : MonoBehaviour {
 	}
 
 	// 残り回数を表示する
-	public void DIspLife( bool IsLeft, int nLife ) {
+	public void DispLife( bool IsLeft, int nLife ) {
 		// 回数が9、まだ生きているなら、アイコンだけを出して、テキストは９まで
 		if( nLife > 9 ) {
 			nLife = 9;
@@ -591,8 +589,7 @@ public class UIController : MonoBehaviour {
 		} else {
 			sp = RightUI_MyLifeTxt.GetComponent<tk2dSprite>();
 		}
-		string sTmp = "score_txt_" + nLife;
-		sp.SetSprite(sTmp);
+		sp.SetSprite("score_txt_" + nLife);
 	}
 
 	/// <summary>
@@ -600,8 +597,7 @@ public class UIController : MonoBehaviour {
 	/// </summary>
 	private void DispNumber( GameObject o,  int n ) {
 		tk2dSprite sp = o.GetComponent<tk2dSprite>();
-		string sTmp = "score_txt_" + n;
-		sp.SetSprite(sTmp);
+		sp.SetSprite("score_txt_" + n);
 	}
 
 	// 金額を表示する
