@@ -125,9 +125,9 @@ public class arcadeController : MonoBehaviour
         SceneManager.LoadScene(0);
     }
 
-    private void InitCharPos(bool bEanble)
+    private void InitCharPos(bool bEnable)
     {
-        if (bEanble)
+        if (bEnable)
         {
             // Heroes start 100 units left of their editor positions and FixedUpdate walks them
             // back; at 100 units per second the walk-in lasts about one second.
@@ -137,7 +137,7 @@ public class arcadeController : MonoBehaviour
             this.jounSelect.transform.localPosition = new Vector3(this.jounPos.x - this.nCharPosLeft, this.jounPos.y, this.jounPos.z);
         }
 
-        this.bCharMoving = bEanble;
+        this.bCharMoving = bEnable;
 
         // bOldCharMoving keeps the walk animations and SetActive calls from re-firing when the
         // state has not changed; on the first call both flags start false, so passing true
@@ -151,9 +151,9 @@ public class arcadeController : MonoBehaviour
                 jounAni.Play("jounWalk");
             }
 
-            this.kanuSelect.SetActive(bEanble);
-            this.zangbiSelect.SetActive(bEanble);
-            this.jounSelect.SetActive(bEanble);
+            this.kanuSelect.SetActive(bEnable);
+            this.zangbiSelect.SetActive(bEnable);
+            this.jounSelect.SetActive(bEnable);
         }
 
         this.bOldCharMoving = this.bCharMoving;

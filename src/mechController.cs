@@ -212,9 +212,7 @@ public class mechController : MonoBehaviour
 		
 		TriBtnArea.SetActive(true);
 
-		// SetActive takes a bool here through the implicit conversion of a Unity object, which is
-		// true while this component exists.
-		MsgSelect1P.SetActive(transform);
+		MsgSelect1P.SetActive(true);
 		MsgSelect2P.SetActive(false);
 		MsgSelect1PAI.SetActive(false);
 		MarkStartBtn.SetActive(false);
@@ -264,8 +262,7 @@ public class mechController : MonoBehaviour
 	void DispScoreSpr(GameObject o, int n)
 	{
 		tk2dSprite spr = o.GetComponent<tk2dSprite>();
-		string sprName = "score_txt_"+n.ToString();
-		spr.SetSprite(sprName);
+		spr.SetSprite("score_txt_"+n.ToString());
 	}
 
 
@@ -305,8 +302,7 @@ public class mechController : MonoBehaviour
 	void DispNumber(GameObject o, int n)
 	{
 		tk2dSprite spr = o.GetComponent<tk2dSprite>();
-		string sprName = "score_txt_"+n.ToString();
-		spr.SetSprite(sprName);
+		spr.SetSprite("score_txt_"+n.ToString());
 	}
 
 	public void DispMoney(int n)
@@ -550,13 +546,13 @@ public class mechController : MonoBehaviour
 	bool DupCheck()
 	{
 		//중복 체크:
-		string[] mTemp = new string[6];
-		mTemp[0] = SaveLoad.game.Player1Char;
-		mTemp[1] = SaveLoad.game.Player2Char;
-		mTemp[2] = SaveLoad.game.Boss1Char;
-		mTemp[3] = SaveLoad.game.Boss2Char;
-		mTemp[4] = SaveLoad.game.Boss3Char;
-		mTemp[5] = SaveLoad.game.Boss4Char;
+		string[] picks = new string[6];
+		picks[0] = SaveLoad.game.Player1Char;
+		picks[1] = SaveLoad.game.Player2Char;
+		picks[2] = SaveLoad.game.Boss1Char;
+		picks[3] = SaveLoad.game.Boss2Char;
+		picks[4] = SaveLoad.game.Boss3Char;
+		picks[5] = SaveLoad.game.Boss4Char;
 
 		for(int i=0;i<6;i++)
 		{
@@ -566,7 +562,7 @@ public class mechController : MonoBehaviour
 				// Only boss slots (indices 2 to 5) are compared with each other, so a player
 				// fighter may share a character with a boss. Empty slots are skipped so several
 				// unfilled bosses never count as duplicates.
-				if( i != j && mTemp[i] == mTemp[j] && i >= 2 && j >= 2 && mTemp[i] != string.Empty)
+				if( i != j && picks[i] == picks[j] && i >= 2 && j >= 2 && picks[i] != string.Empty)
 				{
 					Debug.Log("보스 중복 " + i.ToString() + " " + j.ToString());
 					return true;
@@ -708,7 +704,7 @@ public class mechController : MonoBehaviour
 	void VisibleMark(string playerType, GameObject markObj)
 	{
 		string charName = string.Empty;
-		int kk = 0;
+		int xShift = 0;
 		if(playerType == "PLAYER1")
 		{
 			charName = SaveLoad.game.Player1Char;
@@ -720,22 +716,22 @@ public class mechController : MonoBehaviour
 		else if(playerType == "BOSS1")
 		{
 			// Boss marks use the same grid shifted 240 units to the right.
-			kk = 240;
+			xShift = 240;
 			charName = SaveLoad.game.Boss1Char;
 		}
 		else if(playerType == "BOSS2")
 		{
-			kk = 240;
+			xShift = 240;
 			charName = SaveLoad.game.Boss2Char;
 		}
 		else if(playerType == "BOSS3")
 		{
-			kk = 240;
+			xShift = 240;
 			charName = SaveLoad.game.Boss3Char;
 		}
 		else if(playerType == "BOSS4")
 		{
-			kk = 240;
+			xShift = 240;
 			charName = SaveLoad.game.Boss4Char;
 		}
 		
@@ -743,55 +739,55 @@ public class mechController : MonoBehaviour
 		// 140 for 10 to 13, each row starting at x 18.
 		if(charName == "person_kanu")
 		{
-			markObj.transform.localPosition = new Vector3(18+kk, 182);
+			markObj.transform.localPosition = new Vector3(18+xShift, 182);
 		}
 		else if(charName == "person_zangbi")
 		{
-			markObj.transform.localPosition = new Vector3(18+21+kk, 182);
+			markObj.transform.localPosition = new Vector3(18+21+xShift, 182);
 		}
 		else if(charName == "person_joun")
 		{
-			markObj.transform.localPosition = new Vector3(18+42+kk, 182);
+			markObj.transform.localPosition = new Vector3(18+42+xShift, 182);
 		}
 		else if(charName == "person_japzol")
 		{
-			markObj.transform.localPosition = new Vector3(18+kk, 161);
+			markObj.transform.localPosition = new Vector3(18+xShift, 161);
 		}
 		else if(charName == "person_boo")
 		{
-			markObj.transform.localPosition = new Vector3(18+21+kk, 161);
+			markObj.transform.localPosition = new Vector3(18+21+xShift, 161);
 		}
 		else if(charName == "person_bow")
 		{
-			markObj.transform.localPosition = new Vector3(18+42+kk, 161);
+			markObj.transform.localPosition = new Vector3(18+42+xShift, 161);
 		}
 		else if(charName == "person_knife")
 		{
-			markObj.transform.localPosition = new Vector3(18+63+kk, 161);
+			markObj.transform.localPosition = new Vector3(18+63+xShift, 161);
 		}
 		else if(charName == "person_catchman")
 		{
-			markObj.transform.localPosition = new Vector3(18+84+kk, 161);
+			markObj.transform.localPosition = new Vector3(18+84+xShift, 161);
 		}
 		else if(charName == "person_horse")
 		{
-			markObj.transform.localPosition = new Vector3(18+105+kk, 161);
+			markObj.transform.localPosition = new Vector3(18+105+xShift, 161);
 		}
 		else if(charName == "person_seohwang")
 		{
-			markObj.transform.localPosition = new Vector3(18+kk, 140);
+			markObj.transform.localPosition = new Vector3(18+xShift, 140);
 		}
 		else if(charName == "person_huger")
 		{
-			markObj.transform.localPosition = new Vector3(18+21+kk, 140);
+			markObj.transform.localPosition = new Vector3(18+21+xShift, 140);
 		}
 		else if(charName == "person_hahudon")
 		{
-			markObj.transform.localPosition = new Vector3(18+42+kk, 140);
+			markObj.transform.localPosition = new Vector3(18+42+xShift, 140);
 		}
 		else if(charName == "person_yupo")
 		{
-			markObj.transform.localPosition = new Vector3(18+63+kk, 140);
+			markObj.transform.localPosition = new Vector3(18+63+xShift, 140);
 		}
 	}
 	

@@ -203,7 +203,7 @@ public class survivorController : MonoBehaviour {
 
 		TriBtnArea.SetActive( true);
 
-		MsgSelect1P.SetActive( transform);
+		MsgSelect1P.SetActive( true);
 		MsgSelect2P.SetActive( false);
 		MsgSelect1PAI.SetActive( false);
 		MarkStartBtn.SetActive( false);
@@ -240,8 +240,7 @@ public class survivorController : MonoBehaviour {
 	{
 		tk2dSprite sp = o.GetComponent<tk2dSprite>();
 
-		string spName = "score_txt_" + n;
-		sp.SetSprite( spName);
+		sp.SetSprite( "score_txt_" + n);
 	}
 
 	/// <summary>
@@ -280,8 +279,7 @@ public class survivorController : MonoBehaviour {
 	{
 		tk2dSprite sp = o.GetComponent<tk2dSprite>();
 
-		string spName = "score_txt_" + n;
-		sp.SetSprite( spName);
+		sp.SetSprite( "score_txt_" + n);
 	}
 
 	/// <summary>
@@ -744,7 +742,7 @@ public class survivorController : MonoBehaviour {
 	void VisibleMark( string playerType, GameObject markObj)
 	{
 		string CharName = string.Empty;
-		int AdjX = 0;
+		int xShift = 0;
 		if( playerType == "PLAYER1")
 		{
 			CharName = SaveLoad.game.Player1Char;
@@ -756,76 +754,76 @@ public class survivorController : MonoBehaviour {
 		
 		else if( playerType == "BOSS1")
 		{
-			AdjX = 240;
+			xShift = 240;
 			CharName = SaveLoad.game.Boss1Char;
 		}
 		else if( playerType == "BOSS2")
 		{
-			AdjX = 240;
+			xShift = 240;
 			CharName = SaveLoad.game.Boss2Char;
 		}
 		else if( playerType == "BOSS3")
 		{
-			AdjX = 240;
+			xShift = 240;
 			CharName = SaveLoad.game.Boss3Char;
 		}
 		else if( playerType == "BOSS4")
 		{
-			AdjX = 240;
+			xShift = 240;
 			CharName = SaveLoad.game.Boss4Char;
 		}
 		
 		if( CharName == "person_kanu")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + AdjX, 182);
+			markObj.transform.localPosition = new Vector3(	18 + xShift, 182);
 		}
 		else if( CharName == "person_zangbi")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 21 + AdjX, 182);
+			markObj.transform.localPosition = new Vector3(	18 + 21 + xShift, 182);
 		}
 		else if( CharName == "person_joun")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 42 + AdjX , 182);
+			markObj.transform.localPosition = new Vector3(	18 + 42 + xShift , 182);
 		}
 		else if( CharName == "person_japzol")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + AdjX, 161);
+			markObj.transform.localPosition = new Vector3(	18 + xShift, 161);
 		}
 		else if( CharName == "person_boo")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 21 + AdjX, 161);
+			markObj.transform.localPosition = new Vector3(	18 + 21 + xShift, 161);
 		}
 		else if( CharName == "person_bow")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 42 + AdjX, 161);
+			markObj.transform.localPosition = new Vector3(	18 + 42 + xShift, 161);
 		}
 		else if( CharName == "person_knife")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 63 + AdjX, 161);
+			markObj.transform.localPosition = new Vector3(	18 + 63 + xShift, 161);
 		}
 		else if( CharName == "person_catchman")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 84 + AdjX, 161);
+			markObj.transform.localPosition = new Vector3(	18 + 84 + xShift, 161);
 		}
 		else if( CharName == "person_horse")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 105 + AdjX, 161);
+			markObj.transform.localPosition = new Vector3(	18 + 105 + xShift, 161);
 		}
 		else if( CharName == "person_seohwang")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + AdjX, 140);
+			markObj.transform.localPosition = new Vector3(	18 + xShift, 140);
 		}
 		else if( CharName == "person_huger")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 21 + AdjX, 140);
+			markObj.transform.localPosition = new Vector3(	18 + 21 + xShift, 140);
 		}
 		else if( CharName == "person_hahudon")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 42 + AdjX, 140);
+			markObj.transform.localPosition = new Vector3(	18 + 42 + xShift, 140);
 		}
 		else if( CharName == "person_yupo")
 		{
-			markObj.transform.localPosition = new Vector3(	18 + 63 + AdjX, 140);
+			markObj.transform.localPosition = new Vector3(	18 + 63 + xShift, 140);
 		}
 	}
 	

@@ -241,9 +241,8 @@ public class vsController : MonoBehaviour
     private void DispScoreSpr(GameObject o, int n)
     {
 
-        tk2dSprite lockChar = o.GetComponent<tk2dSprite>();
-        string path = "score_txt_" + n.ToString();
-        lockChar.SetSprite(path);
+        tk2dSprite spr = o.GetComponent<tk2dSprite>();
+        spr.SetSprite("score_txt_" + n.ToString());
     }
 
     /// <summary>
@@ -282,9 +281,8 @@ public class vsController : MonoBehaviour
     private void DispNumber(GameObject o, int n)
     {
 
-        tk2dSprite lockChar = o.GetComponent<tk2dSprite>();
-        string path = "score_txt_" + n.ToString();
-        lockChar.SetSprite(path);
+        tk2dSprite spr = o.GetComponent<tk2dSprite>();
+        spr.SetSprite("score_txt_" + n.ToString());
     }
 
 
