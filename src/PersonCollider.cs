@@ -15,24 +15,24 @@ public class PersonCollider : MonoBehaviour {
 	/// </summary>
 	bool catchCheck( Person myPerson, Person targetPerson)
 	{
-		if (SaveLoad.game.GameMode <= 2 && myPerson.IsMainPlayer == targetPerson.IsMainPlayer)
+		if (SaveLoad.game.GameMode <= GAMEMODE.GM_BOSS && myPerson.IsMainPlayer == targetPerson.IsMainPlayer)
 			return false;
 
 
-		var mymon = false;
-		var targetmon = false;
+		var myIsHero = false;
+		var targetIsHero = false;
 		if (myPerson.mObjectName == "person_kanu" || myPerson.mObjectName == "person_joun" || myPerson.mObjectName == "person_zangbi") {
-			mymon = true;
+			myIsHero = true;
 		}else
-			mymon = false;
+			myIsHero = false;
 		
 		if (targetPerson.mObjectName == "person_kanu" || targetPerson.mObjectName == "person_joun" || targetPerson.mObjectName == "person_zangbi") {
-			targetmon = true;
+			targetIsHero = true;
 		}else
-			targetmon = false;
+			targetIsHero = false;
 
 		// Two fighters from the same name set never grab each other.
-		if (mymon == targetmon)
+		if (myIsHero == targetIsHero)
 			return false;
 
 		return true;
@@ -71,15 +71,15 @@ public class PersonCollider : MonoBehaviour {
 			// Roll 1..1000 inclusive; with a margin of 800 the grab goes to this fighter on 800 of
 			// 1000 rolls (80%), 500 of 1000 in GameMode 4.
 			int rand = Random.Range(1, 1001);
-			var mergin = 800;
-			if (SaveLoad.game.GameMode==4) {
-				mergin = 500;
+			var margin = 800;
+			if (SaveLoad.game.GameMode==GAMEMODE.GM_HEROINE) {
+				margin = 500;
 			}
 
 			// Outside GameMode 4 only a main player facing a non-main player rolls, so each pair
 			// resolves once, not once from each collider.
-			if (SaveLoad.game.GameMode == 4 || (myPerson.IsMainPlayer && (myPerson.IsMainPlayer != targetPerson.IsMainPlayer))) {
-				if (rand <= mergin) {
+			if (SaveLoad.game.GameMode == GAMEMODE.GM_HEROINE || (myPerson.IsMainPlayer && (myPerson.IsMainPlayer != targetPerson.IsMainPlayer))) {
+				if (rand <= margin) {
 					myPerson.OnTrig (true, targetPerson);
 				} else {
 					targetPerson.OnTrig (true, myPerson);
@@ -149,7 +149,7 @@ public class PersonCollider : MonoBehaviour {
 			}
 
 			// Inactive players are skipped only in GameMode 2 or lower.
-			if (SaveLoad.game.GameMode <= 2) {
+			if (SaveLoad.game.GameMode <= GAMEMODE.GM_BOSS) {
 				if (!myPerson.IsActivePlayer || !targetPerson.IsActivePlayer)
 					return;
 			}
@@ -157,7 +157,7 @@ public class PersonCollider : MonoBehaviour {
 			// callback.
 			if (other.gameObject.name == "14_Throw") {
 				myPerson.OnAttackedTrig (true, targetPerson, other.gameObject.name, string.Empty);
-			} else if (SaveLoad.game.GameMode <= 2) {
+			} else if (SaveLoad.game.GameMode <= GAMEMODE.GM_BOSS) {
 				if (myPerson.IsMainPlayer != targetPerson.IsMainPlayer) {
 					targetPerson.OnAttackTrig (true, myPerson, other.gameObject.name);
 					myPerson.OnAttackedTrig (true, targetPerson, other.gameObject.name, string.Empty);

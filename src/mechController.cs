@@ -513,7 +513,7 @@ public class mechController : MonoBehaviour
 	void OnClickStartGame()
 	{
 		// Mode 2 is saved before loading scene 5 so the next scene reads it from the save.
-		SaveLoad.game.GameMode = 2;
+		SaveLoad.game.GameMode = GAMEMODE.GM_BOSS;
 		SaveLoad.Save();
 		SceneManager.LoadScene(5);
 	}
@@ -538,7 +538,7 @@ public class mechController : MonoBehaviour
 	/// </summary>
 	void OnClickTri()
 	{
-		SaveLoad.game.GameMode = 2;
+		SaveLoad.game.GameMode = GAMEMODE.GM_BOSS;
 		SaveLoad.Save();
 		SceneManager.LoadScene(0);
 	}
@@ -944,7 +944,7 @@ public class mechController : MonoBehaviour
 
 	void StartToGame()
 	{
-		SaveLoad.game.GameMode = 2;
+		SaveLoad.game.GameMode = GAMEMODE.GM_BOSS;
 		SaveLoad.Save();
 		SceneManager.LoadScene(5);
 	}

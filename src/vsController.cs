@@ -544,7 +544,7 @@ public class vsController : MonoBehaviour
     /// </summary>
     private void OnClickStartGame()
     {
-        SaveLoad.game.GameMode = 4;
+        SaveLoad.game.GameMode = GAMEMODE.GM_HEROINE;
         if (SaveLoad.game.PlayerSelectMode == 1)
         {
             SaveLoad.game.IsPlayer2AI = true;
@@ -572,7 +572,7 @@ public class vsController : MonoBehaviour
     /// </summary>
     private void OnClickTri()
     {
-        SaveLoad.game.GameMode = 4;
+        SaveLoad.game.GameMode = GAMEMODE.GM_HEROINE;
         SaveLoad.Save();
 
         SceneManager.LoadScene(0);
@@ -861,7 +861,7 @@ public class vsController : MonoBehaviour
     /// </summary>
     private void StartToGame()
     {
-        SaveLoad.game.GameMode = 4;
+        SaveLoad.game.GameMode = GAMEMODE.GM_HEROINE;
         if (SaveLoad.game.PlayerSelectMode == 1)
         {
             SaveLoad.game.IsPlayer2AI = true;
